@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Http;
 using Evrerel.EF.Core.Stores;
-using Evrerel.Models.System;
 
 namespace Evrerel.EF.Core.Contexts;
 public class ParameterContext(IEvrerelCoreDbStore db, IHttpContextAccessor httpContext) : IParameterContext

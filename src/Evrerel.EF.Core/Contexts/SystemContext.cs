@@ -1,6 +1,5 @@
 using Microsoft.Extensions.Options;
 using Evrerel.EF.Core.Stores;
-using Evrerel.Models.System;
 
 namespace Evrerel.EF.Core.Contexts;
 public class SystemContext : ISystemContext

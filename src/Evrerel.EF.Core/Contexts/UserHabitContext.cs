@@ -1,7 +1,6 @@
 using System.Text.Json;
 using Microsoft.AspNetCore.Http;
 using Evrerel.EF.Core.Stores;
-using Evrerel.Models.System;
 
 namespace Evrerel.EF.Core.Contexts;
 public class UserHabitContext(IEvrerelCoreDbStore systemContext, IParameterContext parameterService) : IUserHabitContext

@@ -1,8 +1,5 @@
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
-using Evrerel.Models.Cache;
-using Evrerel.Models.Core;
-using Evrerel.Models.System;
 
 namespace Evrerel.EF.Core.Stores;
 public interface IEvrerelCoreDbStore

@@ -1,7 +1,5 @@
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
-using Evrerel.Models.Menu;
-using Evrerel.Models.System;
 
 namespace Evrerel.EF.Core.Stores;
 public interface IMenuDbStore

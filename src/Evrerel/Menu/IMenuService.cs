@@ -1,0 +1,10 @@
+namespace Evrerel.Menu;
+
+/// <summary>
+/// 功能表API
+/// </summary>
+public interface IMenuService
+{
+    IList<LeftMenu> GetLeftMenus(string systemCatalogId, string userId);
+    IList<TopMenu> GetTopMenus();
+}
