@@ -72,6 +72,10 @@ public class ContextTests
 
         Assert.Equal("Hello", texts.GetValue("en-US", "hello"));
         Assert.Null(texts.GetValue("zh-CN", "hello"));
+
+        texts.SetValue("zh-CN", "hello", "你好");
+        texts.SetValue("zh-CN", "hello", "您好");
+        Assert.Equal(new Dictionary<string, string> { ["hello"] = "您好" }, texts.GetMultiLanguages("zh-CN"));
     }
 
     [Fact]

@@ -75,6 +75,13 @@ namespace Evrerel.EF.Core.Contexts
         /// <param name="value">文字内容</param>
         public void SetValue(string lang, string code, string value)
         {
+            var entity = _db.MultiLanguages.FirstOrDefault(f => f.Language == lang && f.Code == code);
+            if (entity != null)
+            {
+                entity.Value = value;
+                _db.SaveChanges();
+                return;
+            }
             _db.Add(new MultiLanguage
             {
                 Language = lang,
