@@ -47,7 +47,7 @@ namespace Evrerel.EF.Core.Services
             string key = $"GP.{systemCatalogId}.{userId}";
             return _cache.GetOrCreate(key, System.TimeSpan.FromMinutes(30), () =>
             {
-                var dic = _db.Menus.Join(_db.SystemGroupPermissions, l => l.Id, t => t.LeftMenuId, (l, t) => new { l.SystemCatalogId, l.Code, t.SystemGroupId, t.Permission })
+                return _db.Menus.Join(_db.SystemGroupPermissions, l => l.Id, t => t.LeftMenuId, (l, t) => new { l.SystemCatalogId, l.Code, t.SystemGroupId, t.Permission })
                 .Where(f => f.SystemCatalogId == systemCatalogId)
                 .Join(_db.SystemGroupUsers, l => l.SystemGroupId, r => r.SystemGroupId, (l, r) => new { l.Code, l.Permission, r.UserId })
                 .Where(f => f.UserId == userId)
@@ -57,8 +57,6 @@ namespace Evrerel.EF.Core.Services
                 .Select(s =>
                     new { Code = s.Key, Permission = s.Select(v => v.Permission).Aggregate((permission, nextPermission) => permission | nextPermission) })
                 .ToDictionary(k => k.Code, v => v.Permission);
-
-                return dic;
             },false);
         }
 
@@ -109,8 +107,8 @@ namespace Evrerel.EF.Core.Services
             }
             try
             {
-                string IPAddress = _context.HttpContext.Connection.RemoteIpAddress.ToString();
-                string computerName = DetermineCompName(IPAddress);
+                string ipAddress = _context.HttpContext.Connection.RemoteIpAddress.ToString();
+                string computerName = DetermineCompName(ipAddress);
                 return _db.MenuComputerWhiteList.Any(f => f.ComputerName == computerName && f.LeftMenuId== page.Id);
             }
             catch
@@ -125,8 +123,8 @@ namespace Evrerel.EF.Core.Services
         public static string DetermineCompName(string IP)
         {
             IPAddress myIP = IPAddress.Parse(IP);
-            IPHostEntry GetIPHost = Dns.GetHostEntry(myIP);
-            return GetIPHost.HostName.ToString();
+            IPHostEntry hostEntry = Dns.GetHostEntry(myIP);
+            return hostEntry.HostName;
         }
 
         public void ResetCache() => _cache.Reset();
