@@ -15,11 +15,11 @@ namespace Evrerel.EF.Core.Contexts
         private readonly IEvrerelCoreDbStore _db;
         private readonly IPreferenceService _preference;
         private readonly ILicenseService _licenseService;
-        public MultiLanguageContext(IEvrerelCoreDbStore systemContext, IPreferenceService preferenceService
+        public MultiLanguageContext(IEvrerelCoreDbStore db, IPreferenceService preferenceService
             , ILicenseService licenseService)
         {
             _preference = preferenceService;
-            _db = systemContext;
+            _db = db;
             _licenseService = licenseService;
         }
 

@@ -3,9 +3,9 @@ using Microsoft.AspNetCore.Http;
 using Evrerel.EF.Core.Stores;
 
 namespace Evrerel.EF.Core.Contexts;
-public class UserHabitContext(IEvrerelCoreDbStore systemContext, IParameterContext parameterService) : IUserHabitContext
+public class UserHabitContext(IEvrerelCoreDbStore db, IParameterContext parameterService) : IUserHabitContext
 {
-    private readonly IEvrerelCoreDbStore _db = systemContext;
+    private readonly IEvrerelCoreDbStore _db = db;
     private readonly IParameterContext _parameter = parameterService;
     private const string HABIT_PARAMETER_TYPE = "Preference";
 

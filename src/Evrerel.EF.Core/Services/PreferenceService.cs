@@ -24,11 +24,11 @@ namespace Evrerel.EF.Core.Services
 
         public PreferenceService(IHttpContextAccessor context, IParameterContext parameterService
             , ISystemContext systemService, IUserHabitContext userHabitService, ILicenseService licenseService
-            , ICacheFactory memoryCache)
+            , ICacheFactory cacheFactory)
         {
             _httpContext = context;
             _parameter = parameterService;
-            _cache = memoryCache.GetCache(PARAMETER_TYPE);
+            _cache = cacheFactory.GetCache(PARAMETER_TYPE);
             _system = systemService;
             _userHabit = userHabitService;
             _licenseService = licenseService;

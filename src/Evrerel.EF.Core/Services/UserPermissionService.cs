@@ -15,11 +15,11 @@ namespace Evrerel.EF.Core.Services
         private readonly IHttpContextAccessor _context;
         private readonly ICacheService _cache;
 
-        public UserPermissionService(IMenuDbStore db, IHttpContextAccessor httpContext, ICacheFactory memoryCache)
+        public UserPermissionService(IMenuDbStore db, IHttpContextAccessor httpContext, ICacheFactory cacheFactory)
         {
             _db = db;
             _context = httpContext;
-            _cache = memoryCache.GetCache("Menu");
+            _cache = cacheFactory.GetCache("Menu");
 
         }
 
